@@ -23,7 +23,6 @@ using ViewPagerIndicator;
 
 using Newtonsoft.Json;
 
-using Ads;
 
 namespace GSMDevice
 {

@@ -36,6 +36,21 @@ namespace GSMDevice
 		/// </summary>
 		[Ignore]
 		public bool IsEdited {get; set;}
+
+		//Типы команд (значения CommandType)
+		public static class CommandTypes
+		{
+			public const int Command = 0;
+			public const int Phone = 1;
+		}
+	}
+
+	//Типы сообщений журнала
+	public enum LogMessageType
+	{
+		Sended = 0,
+		Incoming = 1,
+		Error = 2
 	}
 
 	//Сообщения

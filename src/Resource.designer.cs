@@ -14,7 +14,7 @@ namespace GSMDevice {
 		public partial class Array {
 			
 			// aapt resource value: 0x7f060000
-			public const int сommand_types = 2131099648;
+			public const int command_types = 2131099648;
 			
 			static Array() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -273,6 +273,12 @@ namespace GSMDevice {
 			// aapt resource value: 0x7f020013
 			public const int vpi__tab_unselected_pressed_holo = 2130837523;
 			
+			// aapt resource value: 0x7f020014
+			public const int lavina = 2130837524;
+			
+			// aapt resource value: 0x7f020015
+			public const int ic_newlog = 2130837525;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -400,6 +406,57 @@ namespace GSMDevice {
 			// aapt resource value: 0x7f040018
 			public const int txtRightMsg = 2130968600;
 			
+			// aapt resource value: 0x7f040027
+			public const int DevicesViewPager = 2130968615;
+			
+			// aapt resource value: 0x7f040028
+			public const int DevPageIndicator = 2130968616;
+			
+			// aapt resource value: 0x7f040029
+			public const int lvCommandsOfDevice = 2130968617;
+			
+			// aapt resource value: 0x7f04002a
+			public const int buttonLeft = 2130968618;
+			
+			// aapt resource value: 0x7f04002b
+			public const int buttonRight = 2130968619;
+			
+			// aapt resource value: 0x7f04002c
+			public const int lblIncOut = 2130968620;
+			
+			// aapt resource value: 0x7f04002d
+			public const int lblMessage = 2130968621;
+			
+			// aapt resource value: 0x7f04002e
+			public const int aboutVersion = 2130968622;
+			
+			// aapt resource value: 0x7f04002f
+			public const int txtDeviceName = 2130968623;
+			
+			// aapt resource value: 0x7f040030
+			public const int iconIndicator = 2130968624;
+			
+			// aapt resource value: 0x7f040031
+			public const int viewPager = 2130968625;
+			
+			// aapt resource value: 0x7f040032
+			public const int txtNumber = 2130968626;
+			
+			// aapt resource value: 0x7f040033
+			public const int btnRemove = 2130968627;
+			
+			// aapt resource value: 0x7f040034
+			public const int MenuItem_AddDevice = 2130968628;
+			
+			// aapt resource value: 0x7f040035
+			public const int MenuItem_EditDevice = 2130968629;
+			
+			// aapt resource value: 0x7f040036
+			public const int MenuItem_DeleteDevice = 2130968630;
+			
+			// aapt resource value: 0x7f040037
+			public const int MenuItem_About = 2130968631;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -465,6 +522,42 @@ namespace GSMDevice {
 			// aapt resource value: 0x7f03000c
 			public const int vpi__tab = 2130903052;
 			
+			// aapt resource value: 0x7f03000d
+			public const int Devices = 2130903053;
+			
+			// aapt resource value: 0x7f03000e
+			public const int DeviceView = 2130903054;
+			
+			// aapt resource value: 0x7f03000f
+			public const int CommandItem = 2130903055;
+			
+			// aapt resource value: 0x7f030010
+			public const int LogItem = 2130903056;
+			
+			// aapt resource value: 0x7f030011
+			public const int About = 2130903057;
+			
+			// aapt resource value: 0x7f030012
+			public const int DevicesAndCmdsAdd = 2130903058;
+			
+			// aapt resource value: 0x7f030013
+			public const int DevDetailsFragment = 2130903059;
+			
+			// aapt resource value: 0x7f030014
+			public const int GsmNumberListItem = 2130903060;
+			
+			// aapt resource value: 0x7f030015
+			public const int CmdEditList = 2130903061;
+			
+			// aapt resource value: 0x7f030016
+			public const int CmdEditListFooter = 2130903062;
+			
+			// aapt resource value: 0x7f030017
+			public const int CommandEditListItem = 2130903063;
+			
+			// aapt resource value: 0x7f030018
+			public const int CommandEdit = 2130903064;
+			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -477,6 +570,9 @@ namespace GSMDevice {
 			
 			// aapt resource value: 0x7f0c0000
 			public const int OptionsMenu = 2131492864;
+			
+			// aapt resource value: 0x7f0c0001
+			public const int MenusProject = 2131492865;
 			
 			static Menu() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -631,6 +727,87 @@ namespace GSMDevice {
 			
 			// aapt resource value: 0x7f050000
 			public const int app_name = 2131034112;
+			
+			// aapt resource value: 0x7f050030
+			public const int ApplicationName = 2131034160;
+			
+			// aapt resource value: 0x7f050031
+			public const int AboutVersion = 2131034161;
+			
+			// aapt resource value: 0x7f050032
+			public const int CommandAdd = 2131034162;
+			
+			// aapt resource value: 0x7f050033
+			public const int CommandEdit = 2131034163;
+			
+			// aapt resource value: 0x7f050034
+			public const int confirm = 2131034164;
+			
+			// aapt resource value: 0x7f050035
+			public const int remove_device_message = 2131034165;
+			
+			// aapt resource value: 0x7f050036
+			public const int no_num = 2131034166;
+			
+			// aapt resource value: 0x7f050037
+			public const int message_to_phone_no_num = 2131034167;
+			
+			// aapt resource value: 0x7f050038
+			public const int question_force_command = 2131034168;
+			
+			// aapt resource value: 0x7f050039
+			public const int message_to_phone = 2131034169;
+			
+			// aapt resource value: 0x7f05003a
+			public const int operation_new = 2131034170;
+			
+			// aapt resource value: 0x7f05003b
+			public const int operation_edit = 2131034171;
+			
+			// aapt resource value: 0x7f05003c
+			public const int title_activity_device_details = 2131034172;
+			
+			// aapt resource value: 0x7f05003d
+			public const int AddDevice_DeviceDetails_lbl = 2131034173;
+			
+			// aapt resource value: 0x7f05003e
+			public const int AddDevice_Commands_lbl = 2131034174;
+			
+			// aapt resource value: 0x7f05003f
+			public const int popup_name = 2131034175;
+			
+			// aapt resource value: 0x7f050040
+			public const int popup_gsm_numbers = 2131034176;
+			
+			// aapt resource value: 0x7f050041
+			public const int phone_is_used = 2131034177;
+			
+			// aapt resource value: 0x7f050042
+			public const int remove_phone_message = 2131034178;
+			
+			// aapt resource value: 0x7f050043
+			public const int DeleteLogTitle = 2131034179;
+			
+			// aapt resource value: 0x7f050044
+			public const int DeleteLogText = 2131034180;
+			
+			// aapt resource value: 0x7f050045
+			public const int Warning = 2131034181;
+			
+			// aapt resource value: 0x7f050046
+			public const int EmptyCommandName = 2131034182;
+			
+			// aapt resource value: 0x7f050047
+			public const int WantSave = 2131034183;
+			
+			// aapt resource value: 0x7f050048
+			public const int CancelEdit = 2131034184;
+			
+			// aapt resource value: 0x7f050049
+			public const int incoming_msg_ticker = 2131034185;
+			
+			// aapt resource value: 0x7f05004a
+			public const int incoming_msg = 2131034186;
 			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
