@@ -57,6 +57,8 @@ namespace GSMDevice
             else {
                 command = device.Commands.FirstOrDefault(c => c.Id == cmdId);
             }
+            // The command stays in the device's list, so the mark of an earlier visit is cleared.
+            command.IsEdited = false;
 
 			string editMode = command.Id == 0 ? GetString(Resource.String.CommandAdd): GetString(Resource.String.CommandEdit);
 			Title = GetString(Resource.String.CommandEditTitle) + " : " + editMode;

@@ -87,11 +87,15 @@ namespace GSMDevice
 
 			public override View GetView (int position, View convertView, ViewGroup parent)
 			{
-				// The row of a reused wrapper goes back to the adapter to be reused too.
-				View oldChild = (convertView == null) ? null : ((DragSortItemView)convertView).GetChildAt(0);
+				// The row of a reused wrapper goes back to the adapter to be reused too; a new row
+				// gets a new wrapper, since a view sits in one parent only.
+				DragSortItemView v = (DragSortItemView)convertView;
+				View oldChild = (v == null) ? null : v.GetChildAt(0);
 				View child = mAdapter.GetView(position, oldChild, parent);
-				DragSortItemView v = (child is ICheckable) ? new DragSortItemViewCheckable(parent.Context) : new DragSortItemView(parent.Context);
-				v.AddView(child);
+				if (child != oldChild) {
+					v = (child is ICheckable) ? new DragSortItemViewCheckable(parent.Context) : new DragSortItemView(parent.Context);
+					v.AddView(child);
+				}
 				return v;
 			}
 		}

@@ -253,7 +253,7 @@ namespace GSMDevice
                 {
                     // With 130 rows this skips 30, and the 31st row's Id becomes the bound for the
                     // delete.
-                    msgs = msgs.Skip(cnt - MAX_LOG_LENGTH);
+                    msgs = msgs.Skip(cnt - MAX_LOG_LENGTH).ToList();
                     var first = msgs.First().Id;
 
                     Execute("DELETE FROM Log WHERE DeviceId=? AND Id<?", deviceId, first);
