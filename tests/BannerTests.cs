@@ -1,6 +1,8 @@
 using System.IO;
+using System.Linq;
 using System.Net;
 using Android.App;
+using Microsoft.AspNetCore.Builder;
 using Xunit;
 
 namespace Tests
@@ -9,9 +11,13 @@ namespace Tests
     {
         const string LavinaUrl = "http://www.vendor.example/products/sistema_lavina.php";
 
-        static string StartWithProxy(string proxy)
+        /// <summary>The advert service on a free loopback port.</summary>
+        static WebApplication StartService() =>
+            AdService.Server.Start("http://127.0.0.1:0", Path.Combine(System.AppContext.BaseDirectory, "ads.txt"));
+
+        static string StartWithProxy(WebApplication service)
         {
-            WebRequest.DefaultWebProxy = new WebProxy(proxy);
+            WebRequest.DefaultWebProxy = new WebProxy(service.Urls.First());
             return Phone.Start(() => Phone.AddDevice("Ворота", "Открыть", "+79160000001"));
         }
 
@@ -27,10 +33,10 @@ namespace Tests
         [Fact]
         public void AdvertsOfTheAskedTagsTakeTurnsEveryTenSeconds()
         {
-            var service = AdService.Server.Start("http://127.0.0.1:5082", Path.Combine(System.AppContext.BaseDirectory, "ads.txt"));
+            var service = StartService();
             try
             {
-                StartWithProxy("http://127.0.0.1:5082");
+                StartWithProxy(service);
                 Phone.Do("wait 2");
                 Assert.Equal(2, ((GSMDevice.DevicesActivity)Host.Top).banners.Count);
                 Assert.Contains("* browser opens http://ads.example/one", Phone.Do("tap imageBanner"));
@@ -48,9 +54,9 @@ namespace Tests
         [Fact]
         public void UnreachableServiceKeepsTheBuiltInBanner()
         {
-            var service = AdService.Server.Start("http://127.0.0.1:5083", Path.Combine(System.AppContext.BaseDirectory, "ads.txt"));
+            var service = StartService();
             service.StopAsync().Wait();
-            StartWithProxy("http://127.0.0.1:5083");
+            StartWithProxy(service);
 
             string screen = Phone.Do("wait 2", "tap imageBanner");
             Assert.Contains("imageBanner ImageView [lavina]", screen);

@@ -44,7 +44,6 @@ namespace Android.Views
         public ViewStates Visibility { get; set; }
         public Java.Lang.Object Tag { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
-        public ViewGroup Parent { get; internal set; }
         public Android.OS.IBinder WindowToken => null;
         public event EventHandler Click;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
@@ -120,11 +119,7 @@ namespace Android.Views
         public int ChildCount => Children.Count();
         public View GetChildAt(int index) => Children.ElementAtOrDefault(index);
 
-        public void AddView(View child)
-        {
-            children.Add(child);
-            child.Parent = this;
-        }
+        public void AddView(View child) => children.Add(child);
 
         public void RemoveView(View view) => children.Remove(view);
         public void RemoveAllViews() => children.Clear();
@@ -213,7 +208,6 @@ namespace Android.Widget
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public InputTypes InputType { get; set; }
-        public Color TextColor { get; private set; }
 
         public string Text
         {
@@ -225,8 +219,9 @@ namespace Android.Widget
             }
         }
 
-        public void SetTextColor(Color color) => TextColor = color;
-        internal override string Describe() => $"\"{text}\"";
+        /// <summary>The phone's screen shows no colours.</summary>
+        public void SetTextColor(Color color) { }
+        internal override string Describe() => $"\"{text}\"" + (IsFocused ? " (focused)" : "");
     }
 
     public class EditText : TextView
@@ -352,17 +347,11 @@ namespace Android.Widget
             rows.Clear();
             for (int i = 0; i < adapter.Count; i++)
             {
-                var row = adapter.GetView(i, i < old.Length ? old[i] : null, this);
-                row.Parent = this;
-                rows.Add(row);
+                rows.Add(adapter.GetView(i, i < old.Length ? old[i] : null, this));
             }
         }
 
-        public void AddFooterView(View v, Java.Lang.Object data, bool isSelectable)
-        {
-            footers.Add(v);
-            v.Parent = this;
-        }
+        public void AddFooterView(View v, Java.Lang.Object data, bool isSelectable) => footers.Add(v);
 
         public void SetItemChecked(int position, bool value)
         {
