@@ -33,15 +33,15 @@ namespace Android.App
         static XElement manifest;
         static int uiThread, shown;
 
-        public static Assembly App { get; private set; }
-        public static string DataDir { get; private set; }
+        internal static Assembly App { get; private set; }
+        internal static string DataDir { get; private set; }
         public static readonly List<Activity> Stack = new List<Activity>();
         /// <summary>What the phone showed the user: toasts, SMS, calls, browser, notifications, inbox.</summary>
-        public static readonly List<string> Events = new List<string>();
-        public static readonly List<(int Id, Notification Notification)> Notifications = new List<(int, Notification)>();
-        public static AlertDialog Dialog { get; internal set; }
-        public static bool Signal { get; set; } = true;
-        public static bool Background { get; private set; }
+        internal static readonly List<string> Events = new List<string>();
+        internal static readonly List<(int Id, Notification Notification)> Notifications = new List<(int, Notification)>();
+        internal static AlertDialog Dialog { get; set; }
+        internal static bool Signal { get; private set; } = true;
+        internal static bool Background { get; private set; }
         public static Activity Top => Stack.LastOrDefault();
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace Android.App
             Run();
         }
 
-        public static string Package => (string)manifest.Attribute("package");
-        public static string VersionName => (string)manifest.Attribute(android + "versionName");
+        internal static string Package => (string)manifest.Attribute("package");
+        internal static string VersionName => (string)manifest.Attribute(android + "versionName");
 
         #region Resources
         internal static XElement Xml(string path) => XElement.Load(App.GetManifestResourceStream(path) ?? throw new FileNotFoundException(path));
@@ -113,7 +113,7 @@ namespace Android.App
         #endregion
 
         #region UI thread
-        public static void Post(Action action) => queue.Enqueue(action);
+        internal static void Post(Action action) => queue.Enqueue(action);
 
         internal static void RunOnUiThread(Action action)
         {
@@ -121,7 +121,7 @@ namespace Android.App
         }
 
         /// <summary>Runs what is queued, and shows the top screen: pagers make their pages, spinners report their selection.</summary>
-        public static void Run()
+        internal static void Run()
         {
             uiThread = Environment.CurrentManagedThreadId;
             do
@@ -233,7 +233,7 @@ namespace Android.App
             unaborted?.Invoke();
         });
 
-        public static void Record(string text) => Events.Add(text);
+        internal static void Record(string text) => Events.Add(text);
 
         internal static void Notify(int id, Notification notification)
         {
@@ -249,7 +249,7 @@ namespace Android.App
             sentIntent?.Send(Signal ? Result.Ok : (Result)4);
         }
 
-        public static void ReceiveSms(string from, string text)
+        internal static void ReceiveSms(string from, string text)
         {
             var intent = new Intent("android.provider.Telephony.SMS_RECEIVED");
             intent.extras["pdus"] = new[] { new SmsMessage { OriginatingAddress = from, MessageBody = text } };
