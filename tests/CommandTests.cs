@@ -25,8 +25,6 @@ namespace Tests
 
         static string Names(string screen, string id) => string.Join(",", Regex.Matches(screen, id + " \\w+ \"(.*)\"").Select(m => m.Groups[1].Value));
 
-        static bool Focused(int id) => Host.Top.FindViewById<EditText>(id).IsFocused;
-
         [Fact]
         public void FooterOpensTheNewCommandWhichIsStoredLastAndListedAtOnce()
         {
@@ -102,12 +100,12 @@ namespace Tests
             string screen = Phone.Do("menu MenuItem_EditDevice", "tab 1", "row lvCommands 0", "type txtLeftBtn", "type txtLeftMsg go");
             Assert.Contains("Укажите название кнопки.", screen);
             Phone.Do("ok");
-            Assert.True(Focused(Resource.Id.txtLeftBtn));
+            Assert.True(Phone.Focused(Resource.Id.txtLeftBtn));
 
             screen = Phone.Do("type txtLeftBtn Открыть", "tap chkUseRightButton", "tap btnSave");
             Assert.Contains("Укажите название кнопки.", screen);
             Phone.Do("ok");
-            Assert.True(Focused(Resource.Id.txtRightBtn));
+            Assert.True(Phone.Focused(Resource.Id.txtRightBtn));
 
             Phone.Do("tap chkUseRightButton", "tap btnSave");
             Assert.IsType<DeviceEditActivity>(Host.Top);

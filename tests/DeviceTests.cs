@@ -8,8 +8,6 @@ namespace Tests
 {
     public class DeviceTests
     {
-        static bool Focused(int id) => Host.Top.FindViewById<EditText>(id).IsFocused;
-
         [Fact]
         public void AddingANumberSavesTheDeviceAndTheNumberAndBackShowsItsTab()
         {
@@ -17,7 +15,7 @@ namespace Tests
 
             Phone.Do("type txtDeviceName Ворота", "tap lblAddNumber");
             Assert.Equal("Ворота", DevicesRepository.GetDevices().Single().Name);
-            Assert.True(Focused(Resource.Id.txtNumber));
+            Assert.True(Phone.Focused(Resource.Id.txtNumber));
 
             string screen = Phone.Do("type txtNumber +79161234567", "tap lblAddNumber");
             Assert.Equal("+79161234567", DevicesRepository.GetDevices().Single().GsmNumbers.Single().Number);
@@ -39,9 +37,9 @@ namespace Tests
             string screen = Phone.Do("tap lblAddNumber");
             Assert.Contains("[dialog] GSMDevice\n  Укажите имя устройства.\n  [OK]", screen);
             Assert.DoesNotContain("txtNumber", screen);
-            Assert.False(Focused(Resource.Id.txtDeviceName));
+            Assert.False(Phone.Focused(Resource.Id.txtDeviceName));
             Phone.Do("ok");
-            Assert.True(Focused(Resource.Id.txtDeviceName));
+            Assert.True(Phone.Focused(Resource.Id.txtDeviceName));
             Assert.Empty(DevicesRepository.GetDevices());
         }
 

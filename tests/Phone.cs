@@ -58,6 +58,8 @@ namespace Tests
             return DevicesRepository.GetDevices().Single(d => d.Id == device.Id);
         }
 
+        public static bool Focused(int id) => Host.Top.FindViewById<Android.Widget.EditText>(id).IsFocused;
+
         public static void SetTab(int tab) =>
             Application.Context.GetSharedPreferences("GsmDevice", FileCreationMode.Private).Edit().PutInt("tab", tab).Commit();
     }
