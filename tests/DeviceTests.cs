@@ -19,10 +19,10 @@ namespace Tests
 
             string screen = Phone.Do("type txtNumber +79161234567", "tap lblAddNumber");
             Assert.Equal("+79161234567", DevicesRepository.GetDevices().Single().GsmNumbers.Single().Number);
-            Assert.Contains("txtNumber EditText \"\"", screen);
-            screen = Phone.Do("tap txtNumber");
+            Assert.Contains("txtNumber EditText \"\" (focused)", screen);
+            screen = Phone.Do("type txtNumber +79167654321", "tap lblAddNumber", "tap txtDeviceName");
+            Assert.Equal(new[] { "+79161234567", "+79167654321" }, DevicesRepository.GetDevices().Single().GsmNumbers.Select(n => n.Number));
             Assert.DoesNotContain("txtNumber EditText \"\"", screen);
-            Assert.Contains("lblAddNumber TextView", screen);
 
             screen = Phone.Do("back");
             Assert.StartsWith("== GSMDevice\n", screen);

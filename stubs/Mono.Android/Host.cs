@@ -276,18 +276,22 @@ namespace Android.App
         {
             string arg = w.ElementAtOrDefault(1) ?? "", rest = string.Join(" ", w.Skip(2));
             int N(int i) => int.TryParse(w.ElementAtOrDefault(i), out int n) ? n : 0;
+            // tap's target is every word after it but a last word that is a number.
+            bool counted = w.Length > 2 && int.TryParse(w[^1], out _);
+            if (w[0] == "tap") arg = string.Join(" ", w.Skip(1).SkipLast(counted ? 1 : 0));
             string nothing = $"nothing named {arg} on screen";
             if (Dialog != null && new[] { "tap", "type", "pick", "row", "drag", "tab", "menu" }.Contains(w[0])) return "a dialog is open";
             switch (w[0])
             {
                 case "tap":
-                    var view = Find<View>(arg, N(2));
+                    var view = Find<View>(arg, counted ? N(w.Length - 1) : 0);
                     if (view == null) return nothing;
                     view.RequestFocus();
                     view.PerformClick();
                     return null;
                 case "type":
-                    var edit = Find<EditText>(arg);
+                    // The focused field of that name, else the first.
+                    var edit = OnScreen.OfType<EditText>().FirstOrDefault(v => v.IsFocused && Name(v.Id) == arg) ?? Find<EditText>(arg);
                     if (edit == null) return nothing;
                     edit.RequestFocus();
                     edit.Text = rest;
