@@ -44,6 +44,8 @@ namespace GSMDevice
 				return;
 			}
 
+			// a screen restored after the process was killed finds the device list not loaded
+			DevicesActivity.devices = DevicesActivity.devices ?? DevicesRepository.GetDevices();
 			device = DevicesActivity.devices.FirstOrDefault(d => d.Id == devId) ;
 
             //new command or editing

@@ -140,10 +140,10 @@ namespace GSMDevice
                     String usedMessage = DevicesRepository.CheckGsmNumberIsUsed(phone.Id) ? GetString(Resource.String.phone_is_used) + System.Environment.NewLine : "";
                     Popup.ShowOKCancel(this.Activity, Resource.String.confirm, string.Format(GetString(Resource.String.remove_phone_message), usedMessage, phone.Number), delegate
                     {
+                        device.GsmNumbers.Remove(phone);
                         if (DevicesActivity.UseDB && phone.Id != 0)
                         {
                             // Удалим номер из БД
-                            device.GsmNumbers.Remove(phone);
                             DevicesRepository.DeleteGsmNumber(phone);
                         }
                         removeNumberFromList(phoneView);

@@ -41,7 +41,8 @@ namespace GSMDevice
         {
             base.OnCreate(bundle);
 
-            // get the device
+            // get the device; a screen restored after the process was killed finds the list not loaded
+            DevicesActivity.devices = DevicesActivity.devices ?? DevicesRepository.GetDevices();
             var devId = Intent.GetIntExtra("devId", 0);
             // A missing or zero "devId" extra means a new device. Any other value is looked up in
             // the shared DevicesActivity list.
@@ -160,12 +161,12 @@ namespace GSMDevice
 
         public override void OnBackPressed()
         {
-            base.OnBackPressed();
-
-            if (device.IsEdited && checkNameInput())
+            if (device.IsEdited && !checkNameInput())
             {
-                base.OnBackPressed();
+                return;
             }
+
+            base.OnBackPressed();
 
             // Brings an existing device list to the front, clearing screens above it, only when at
             // least one device exists.

@@ -73,15 +73,18 @@ namespace GSMDevice
 				});
 
 				// The activity raises LogChanged for every device, so each fragment reloads only
-				// for its own DeviceId.
-				devicesActivity.LogChanged += delegate(object sender, DevicesActivity.LogChangedEventArgs e) {
-					if (device.Id == e.DeviceId) {
-						RefreshLog();
-					}
-				};
+				// for its own DeviceId. A view made again replaces the handler of the one before.
+				devicesActivity.LogChanged -= devicesActivity_LogChanged;
+				devicesActivity.LogChanged += devicesActivity_LogChanged;
 			}
 
 			return view;
+		}
+
+		private void devicesActivity_LogChanged(object sender, DevicesActivity.LogChangedEventArgs e) {
+			if (device.Id == e.DeviceId) {
+				RefreshLog();
+			}
 		}
 
 		private void RefreshLog() {

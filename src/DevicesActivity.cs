@@ -67,12 +67,7 @@ namespace GSMDevice
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
-            base.OnCreate(savedInstanceState);
-
-            // Запускаем сервис
-            Intent serviceIntent = new Intent("com.arsenal.GsmDeviceService");
-            StartService(serviceIntent);
-
+            // Устройства загружаем до base.OnCreate: он восстанавливает фрагменты, которые их ищут
             if (UseDB)
             {
                 devices = DevicesRepository.GetDevices();
@@ -82,6 +77,12 @@ namespace GSMDevice
                 // Фейковые устройства, когда не используем БД
                 devices = devices ?? DevicesRepository.GetFakeDevices();
             }
+
+            base.OnCreate(savedInstanceState);
+
+            // Запускаем сервис
+            Intent serviceIntent = new Intent("com.arsenal.GsmDeviceService");
+            StartService(serviceIntent);
 
             if (devices.Count == 0)
             {
@@ -137,10 +138,10 @@ namespace GSMDevice
                             using (StreamReader sr = new StreamReader(response.GetResponseStream()))
                             {
                                 string read_data = sr.ReadToEnd();
+                                List<Ad> ads = JsonConvert.DeserializeObject<List<Ad>>(read_data);
                                 RunOnUiThread(() =>
                                 {
-                                    List<Ad> ads = JsonConvert.DeserializeObject<List<Ad>>(read_data);
-                                    if (ads.Count > 0)
+                                    if (ads != null && ads.Count > 0)
                                     {
                                         AdBannersLoaded = true;
                                         banners = ads.Select(ad => CreateBannerFromAd(ad)).ToList();
@@ -326,7 +327,8 @@ namespace GSMDevice
                             sentInt.SetFlags(ActivityFlags.NewTask);
                             sentInt.PutExtra("devId", device.Id);
                             sentInt.PutExtra("cmdCaption", cmdCaption);
-                            PendingIntent sentPI = PendingIntent.GetBroadcast(this, 0, sentInt, PendingIntentFlags.UpdateCurrent);
+                            // У каждой кнопки свой requestCode, иначе UpdateCurrent заменит devId и cmdCaption SMS, еще не отправленной другой кнопкой
+                            PendingIntent sentPI = PendingIntent.GetBroadcast(this, command.Id * 2 + (rightCmd ? 1 : 0), sentInt, PendingIntentFlags.UpdateCurrent);
                             var smsManager = SmsManager.Default;
                             smsManager.SendTextMessage(phoneNum, null, cmdText, sentPI, null); // отправка SMS
                         });

@@ -54,7 +54,7 @@ namespace GSMDevice
 
 			View child = GetChildAt (0);
 			if (child == null) {
-				SetMeasuredDimension (0, widthSize);
+				SetMeasuredDimension (widthSize, 0);
 				return;
 			}
 

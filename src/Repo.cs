@@ -486,7 +486,7 @@ namespace GSMDevice
                 for (int j = 0; j < cmdCount; j++)
                 {
                     // numIdx is 1-based, so the list is indexed with numIdx - 1.
-                    int numIdx = r.Next(1, gsmNumCount);
+                    int numIdx = r.Next(1, gsmNumCount + 1);
                     var useRightButton = r.Next(2) == 1;//return true and false randomly
                     var cmd = new Command()
                     {
@@ -497,7 +497,7 @@ namespace GSMDevice
                         LeftText = "LeftCmdText",
                         UseRightButton = useRightButton
                     };
-                    numIdx = r.Next(1, gsmNumCount);
+                    numIdx = r.Next(1, gsmNumCount + 1);
                     if (useRightButton)
                     {
                         cmd.RightGsmNumId = device.GsmNumbers[numIdx - 1].Id;

@@ -51,6 +51,28 @@ namespace Tests
             }
         }
 
+        [Theory]
+        [InlineData("null")]
+        [InlineData("<html>Service Unavailable</html>")]
+        public void AnAnswerWithNoAdvertsKeepsTheBuiltInBanner(string answer)
+        {
+            var service = WebApplication.Create();
+            service.Urls.Add("http://127.0.0.1:0");
+            service.MapGet("/Service.asmx/JsonGetAdArray", () => answer);
+            service.StartAsync().Wait();
+            try
+            {
+                StartWithProxy(service);
+                string screen = Phone.Do("wait 2", "tap imageBanner");
+                Assert.Contains("imageBanner ImageView [lavina]", screen);
+                Assert.Contains("* browser opens " + LavinaUrl, screen);
+            }
+            finally
+            {
+                service.StopAsync().Wait();
+            }
+        }
+
         [Fact]
         public void UnreachableServiceKeepsTheBuiltInBanner()
         {

@@ -55,7 +55,10 @@ namespace Tests
 
             Phone.Do("type txtDeviceName Калитка", "type txtNumber +79160000002");
             Assert.Equal("Калитка", DevicesRepository.GetDevices().Single().Name);
-            Phone.Do("type txtDeviceName Калитка 2");
+            screen = Phone.Do("type txtDeviceName", "back");
+            Assert.StartsWith("== Устройство GSM : Редактирование", screen);
+            Assert.Contains("[dialog] GSMDevice\n  Укажите имя устройства.", screen);
+            Phone.Do("ok", "type txtDeviceName Калитка 2");
             Assert.Equal("+79160000002", DevicesRepository.GetDevices().Single().GsmNumbers.Single().Number);
 
             screen = Phone.Do("back");
