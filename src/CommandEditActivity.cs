@@ -51,7 +51,7 @@ namespace GSMDevice
             //new command or editing
 			int cmdId = Intent.GetIntExtra("cmdId", 0);
             // A cmdId of 0 means a new command; its Id stays 0 until it is saved, which is also
-            // how the title and SaveCommnand tell add from edit.
+            // how the title and SaveCommand tell add from edit.
             if (cmdId == 0)
             {
                 command = new Command() { DeviceId = device.Id };
@@ -203,7 +203,7 @@ namespace GSMDevice
 			// and discards the changes.
 			if (command.IsEdited) {
 				Popup.ShowOKCancel (this, Resource.String.WantSave, GetString(Resource.String.CancelEdit),
-					delegate { if (SaveCommnand()) { goBack(); } },
+					delegate { if (SaveCommand()) { goBack(); } },
 					delegate { goBack(); }
 				);                 
 			} else {
@@ -213,11 +213,11 @@ namespace GSMDevice
 
 		private void btnSave_Click (object sender, EventArgs e)
 		{
-			if (SaveCommnand())
+			if (SaveCommand())
 				Finish ();
 		}
 
-		private bool SaveCommnand()
+		private bool SaveCommand()
 		{
 			if (!checkBtnTextInput (txtLeftBtn)) return false;
 			if (chkUseRightButton.Checked && !checkBtnTextInput (txtRightBtn)) return false;
