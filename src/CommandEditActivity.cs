@@ -137,9 +137,9 @@ namespace GSMDevice
 				// Type 0 sends to a chosen number, so only that type shows the number pickers; any
 				// other type takes phone-style input in the message fields.
 				lblLeftPhone.Visibility = lblRightPhone.Visibility = spnrLeftPhone.Visibility = spnrRightPhone.Visibility = 
-					e.Position == 0 ? ViewStates.Visible: ViewStates.Gone;
+					e.Position == Command.CommandTypes.Command ? ViewStates.Visible: ViewStates.Gone;
 
-				txtLeftMsg.InputType = txtRightMsg.InputType = e.Position == 0 ? Android.Text.InputTypes.ClassText : Android.Text.InputTypes.ClassPhone;
+				txtLeftMsg.InputType = txtRightMsg.InputType = e.Position == Command.CommandTypes.Command ? Android.Text.InputTypes.ClassText : Android.Text.InputTypes.ClassPhone;
 			};
 
 			txtLeftBtn.TextChanged += CommandEditedHandler;
@@ -240,7 +240,7 @@ namespace GSMDevice
 				command.RightText = txtRightMsg.Text;
 			}
 			// Type 1 does not use phone numbers, so any numbers chosen earlier are cleared.
-			if (command.CommandType == 1) {
+			if (command.CommandType == Command.CommandTypes.Phone) {
 				command.LeftGsmNumId = 0;
 				command.RightGsmNumId = 0;
 			}
