@@ -96,12 +96,12 @@ namespace GSMDevice
 			txtLeftBtn.Text = command.LeftName;
 			txtLeftMsg.Text = command.LeftText;
 			spnrLeftPhone.Adapter = adpGSMNumbers;
-			GsmNumber gsmNum = device.GsmNumbers.FirstOrDefault(n => n.Id == command.LeftGsmNumId);
-			int leftNumPosition = device.GsmNumbers.IndexOf(gsmNum);
+			GsmNumber leftGsmNum = device.GsmNumbers.FirstOrDefault(n => n.Id == command.LeftGsmNumId);
+			int leftNumPosition = device.GsmNumbers.IndexOf(leftGsmNum);
 			// A number id that no longer matches any of the device's numbers gives position 0, and
 			// the spinner then keeps its default selection.
 			leftNumPosition = leftNumPosition < 0 ? 0: leftNumPosition;
-			if (gsmNum != null) {
+			if (leftGsmNum != null) {
 				spnrLeftPhone.SetSelection (leftNumPosition);
 			}
 
@@ -121,10 +121,10 @@ namespace GSMDevice
 			txtRightBtn.Text = command.RightName;
 			txtRightMsg.Text = command.RightText;
 			spnrRightPhone.Adapter = adpGSMNumbers;
-			GsmNumber gsmNum2 = device.GsmNumbers.FirstOrDefault(n => n.Id == command.RightGsmNumId);
-			int rightNumPosition = device.GsmNumbers.IndexOf(gsmNum2);
+			GsmNumber rightGsmNum = device.GsmNumbers.FirstOrDefault(n => n.Id == command.RightGsmNumId);
+			int rightNumPosition = device.GsmNumbers.IndexOf(rightGsmNum);
 			rightNumPosition = rightNumPosition < 0 ? 0: rightNumPosition;
-			if (gsmNum2 != null) {
+			if (rightGsmNum != null) {
 				spnrRightPhone.SetSelection (rightNumPosition);
 			}
 
