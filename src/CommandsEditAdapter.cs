@@ -28,12 +28,11 @@ namespace GSMDevice
 		public override View GetView(int position, View convertView, ViewGroup parent) 
 		{
 			Command cmd =  commands[position];
-			bool vs;
 			ViewHolder holder;
 
 			// Only the checked row shows its action buttons, so checking a row is what reveals
 			// edit and delete for it.
-			vs = ((ListView)parent).CheckedItemPosition == position ? true: false; 
+			bool actionsVisible = ((ListView)parent).CheckedItemPosition == position;
 
 			View view = convertView;
 			if (view == null) {
@@ -71,7 +70,7 @@ namespace GSMDevice
 			// button of the row it last held.
 			holder.btnRight.Visibility = cmd.UseRightButton ? ViewStates.Visible : ViewStates.Gone;
 			holder.btnDel.Tag = holder.btnEdit.Tag = cmd.Id;
-			holder.actionButtons.Visibility = vs ? ViewStates.Visible : ViewStates.Gone;
+			holder.actionButtons.Visibility = actionsVisible ? ViewStates.Visible : ViewStates.Gone;
 
 			return view;
 		}
@@ -85,11 +84,10 @@ namespace GSMDevice
 		/// </summary>
 		public void OnItemDrop (int from, int to) {
 			if (from != to) {
-				Command itm1 = commands[from];
-				Command itm2 = commands[to];
+				Command draggedCommand = commands[from];
+				Command targetCommand = commands[to];
 				commands.Clear();
-				List<Command> lstCommands = DevicesRepository.ChangeCmdOrderNum(itm1, itm2.OrderNum);
-				commands.AddRange(lstCommands);
+				commands.AddRange(DevicesRepository.ChangeCmdOrderNum(draggedCommand, targetCommand.OrderNum));
 				mDslv.MoveCheckState(from, to);
 				NotifyDataSetChanged();
 			}
