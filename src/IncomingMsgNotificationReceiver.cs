@@ -28,7 +28,7 @@ namespace GSMDevice
             // Only incoming messages raise a notification.
             if (incoming)
             {
-                var mNotificationManager =
+                var notificationManager =
                   (NotificationManager)context.GetSystemService(Context.NotificationService);
                 var notification = new Notification(Resource.Drawable.ic_newlog,
                         context.GetText(Resource.String.incoming_msg_ticker));
@@ -38,16 +38,16 @@ namespace GSMDevice
                         new Intent(context, typeof(DevicesActivity)),
                         PendingIntentFlags.CancelCurrent);
                 var device = DevicesActivity.devices.FirstOrDefault(d => d.Id == devId);
-                string deviceName = string.Format(context.GetText(Resource.String.incoming_msg), device.Name);
-                var dsp = Android.App.Application.Context.GetSharedPreferences("GsmDevice", FileCreationMode.Private);
-                var editor = dsp.Edit();
+                string contentText = string.Format(context.GetText(Resource.String.incoming_msg), device.Name);
+                var preferences = Android.App.Application.Context.GetSharedPreferences("GsmDevice", FileCreationMode.Private);
+                var editor = preferences.Edit();
                 editor.PutInt("tab", DevicesActivity.devices.IndexOf(device));
                 editor.Commit();
                 notification.SetLatestEventInfo(context, context.GetText(Resource.String.incoming_msg_ticker),
-                        deviceName, contentIntent);
+                        contentText, contentIntent);
                 // Id 0 is always used, so a new message replaces the previous notification instead
                 // of adding another.
-                mNotificationManager.Notify(0, notification);
+                notificationManager.Notify(0, notification);
             }
         }
     }
