@@ -86,7 +86,7 @@ namespace GSMDevice
         void txtName_FocusChange(object sender, View.FocusChangeEventArgs e)
         {
             // Saves only when focus leaves the field after an edit, not on every keystroke.
-            if (e.HasFocus == false && device.IsEdited == true)
+            if (!e.HasFocus && device.IsEdited)
             {
                 checkNameInput();
             }

@@ -314,7 +314,7 @@ namespace GSMDevice
                         Popup.ShowOK(this, Resource.String.no_num, GetString(Resource.String.message_to_phone_no_num), null);
                         return;
                     }
-                    String phoneNum = phone != null ? phone.Number : "";
+                    String phoneNum = phone.Number;
                     if (AllowSMS)
                     {
                         String msgText = GetString(Resource.String.question_force_command);
