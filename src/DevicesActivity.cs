@@ -37,7 +37,7 @@ namespace GSMDevice
         public static bool UseDB = true;
 
         public static bool AllowSMS = true;
-        public static bool ShowAdd = true;
+        public static bool ShowAds = true;
 
         private LogChangedReceiver logChangedReceiver;
 
@@ -122,7 +122,7 @@ namespace GSMDevice
             }
 
             // Баннеры из рекламной службы
-            if (ShowAdd && !AdBannersLoaded)
+            if (ShowAds && !AdBannersLoaded)
             {
                 string URL = "http://adservice.vendor.example:1781/Service.asmx/JsonGetAdArray?Tags=Android&Tags=SmsShortcut";
 
@@ -160,7 +160,7 @@ namespace GSMDevice
 
             // Добавим баннеры
             imageBanner = imageBanner ?? FindViewById<ImageView>(Resource.Id.imageBanner);
-            imageBanner.Visibility = (ShowAdd) ? ViewStates.Visible : ViewStates.Gone;
+            imageBanner.Visibility = (ShowAds) ? ViewStates.Visible : ViewStates.Gone;
             ChangeBanner();
             tChangeBnr = new Timer(10000);
             tChangeBnr.Elapsed += delegate
@@ -366,7 +366,7 @@ namespace GSMDevice
 
         private void ChangeBanner()
         {
-            if (ShowAdd)
+            if (ShowAds)
             {
                 //Следующий баннер
                 if (banner_ix < banners.Count - 1)

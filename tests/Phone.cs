@@ -24,7 +24,7 @@ namespace Tests
             File.Delete(Path.Combine(dataDir, "GsmDevice.prefs"));
             DevicesRepository.GetDevices().ForEach(d => DevicesRepository.DeleteDevice(d));
             DevicesActivity.UseDB = true;
-            DevicesActivity.ShowAdd = true;
+            DevicesActivity.ShowAds = true;
             DevicesActivity.devices = null;
             setup?.Invoke();
             Host.Start(typeof(DevicesActivity).Assembly, dataDir);
