@@ -258,8 +258,7 @@ namespace GSMDevice
 
                     Execute("DELETE FROM Log WHERE DeviceId=? AND Id<?", deviceId, first);
                 }
-                var result = msgs.Skip(Math.Max(0, msgs.Count() - 50)).ToList();
-                return result;
+                return msgs.Skip(Math.Max(0, msgs.Count() - 50)).ToList();
             }
         }
 
@@ -272,9 +271,7 @@ namespace GSMDevice
             {
                 // Only the first stored number that ends with the given digits is returned, even
                 // if several match.
-                var num = tblGsmNumbers.FirstOrDefault(n => n.Number.EndsWith(phoneNum));
-
-                return num;
+                return tblGsmNumbers.FirstOrDefault(n => n.Number.EndsWith(phoneNum));
             }
         }
 
